@@ -69,7 +69,7 @@ namespace UnityEngine
 
 		public static Object[] FindObjectsOfType(Type type)
 		{
-			return Engine.Live<Component>().Where(type.IsInstanceOfType).ToArray();
+			return Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(type.IsInstanceOfType).ToArray();
 		}
 	}
 
@@ -286,7 +286,7 @@ namespace UnityEngine
 		public static int width = 800, height = 600;
 	}
 
-	public enum KeyCode { None, Space, Escape, LeftArrow, RightArrow, L, M, P, Q, R }
+	public enum KeyCode { None, Space, Escape, LeftArrow, RightArrow }
 
 	public struct Touch
 	{
