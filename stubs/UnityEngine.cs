@@ -283,7 +283,7 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width = 800, height = 600;
+		public static int width = 800;
 	}
 
 	public enum KeyCode { None, Space, Escape, LeftArrow, RightArrow }
