@@ -28,6 +28,7 @@ public class LaserGroup : MonoBehaviour
 		if (!(laserTimer > 0) && !(safetyTimer > -1))
 		{
 			laserTimer = laserResetTimer;
+			float safety = safetyTimer;
 			for (int i = 0; i < Extensions.get_length(lasers); i++)
 			{
 				if (lasers[i].collider.enabled == bool_Renamed)
@@ -37,7 +38,7 @@ public class LaserGroup : MonoBehaviour
 					lasers[i].collider.enabled = false;
 					lasers[i].renderer.enabled = false;
 				}
-				else if (!(safetyTimer > -1))
+				else if (!(safety > -1))
 				{
 					// Resetting to 0 means at least one more second passes before the lasers
 					// switch off.

@@ -215,7 +215,7 @@ public class Player : MonoBehaviour
 
 	public void OnTriggerEnter(Collider hit)
 	{	
-		if (hit.tag == "Death")
+		if (hit.tag == "Death" && state == State.Playing)
 			Death();
 			
 		if(hit.tag == "Money")

@@ -127,7 +127,7 @@ public class Player2 : MonoBehaviour
 
 	public void OnTriggerEnter(Collider hit)
 	{	
-		if (hit.tag == "Death")
+		if (hit.tag == "Death" && state == State2.Playing)
 			Death();
 	}
 

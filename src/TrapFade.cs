@@ -17,7 +17,7 @@ public class TrapFade : MonoBehaviour
 		if(Player.state == State.Playing)
 		{
 			// Turns red once the craft is within 10 units behind it or has passed it.
-			if(transform.position.z + 10 > player.transform.position.z)
+			if(transform.position.z - 10 < player.transform.position.z)
 			{
 				renderer.material = red;
 			}

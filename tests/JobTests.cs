@@ -293,6 +293,7 @@ public class JobTests
 		Run(10);
 		float score = player.distanceTravelled.z / 10;
 		Die(player);
+		Die(player);
 		Assert.Equal(State.Dead, Player.state);
 		Assert.Equal(1, Count("plays clip death"));
 		Assert.False(player.player.activeSelf || player.playerBooster.activeSelf);
@@ -357,6 +358,9 @@ public class JobTests
 		Assert.Equal(State2.Dead, Player2.state);
 		Run(60);
 		Assert.Equal(0, second.rigidbody.velocity.z);
+		Place("Death", 3, second.transform.position.z);
+		Run();
+		Assert.Equal(1, Count("plays clip death"));
 	}
 
 	[Fact]
@@ -411,19 +415,19 @@ public class JobTests
 		Assert.True(!a.collider.enabled && !a.renderer.enabled && b.collider.enabled && b.renderer.enabled);
 		a.collider.enabled = b.collider.enabled = false;
 		Run(75);
-		Assert.True(a.collider.enabled && !b.collider.enabled);
+		Assert.True(a.collider.enabled && b.collider.enabled);
 	}
 
 	[Fact]
-	public void Trap_is_red_until_the_craft_is_past_it()
+	public void Trap_turns_red_once_the_craft_is_within_10()
 	{
 		Player player = Section(1);
 		Run();
 		TrapFade trap = Find<TrapFade>();
-		Assert.Same(trap.red, trap.renderer.material);
-		player.transform.position = new Vector3(0, 0, 620);
-		Run();
 		Assert.Same(trap.fadeTexture, trap.renderer.material);
+		player.transform.position = new Vector3(0, 0, 591);
+		Run();
+		Assert.Same(trap.red, trap.renderer.material);
 	}
 
 	[Fact]
