@@ -10,12 +10,10 @@ public class AudioManager : MonoBehaviour
 
 	public void Start()
 	{
-		bool bool_Renamed;
-		bool_Renamed = true;
 		bool music;
 		// Needs an object tagged DataKeeper; its music flag switches this audio source on or off.
 		music = ((DataKeeper)GameObject.FindGameObjectWithTag("DataKeeper").GetComponent(typeof(DataKeeper))).music;
-		if (music == bool_Renamed)
+		if (music)
 		{
 			audioPlayer.enabled = true;
 		}

@@ -23,10 +23,8 @@ public class Intro : MonoBehaviour
 
 	public void Update()
 	{
-		bool bool_Renamed;
-		bool_Renamed = true;
 		timer -= Time.deltaTime;
-		if ((Input.anyKeyDown || timer <= 0) && canPress == bool_Renamed)
+		if ((Input.anyKeyDown || timer <= 0) && canPress)
 		{
 			// Cleared first so the fade and scene load start only once.
 			canPress = false;

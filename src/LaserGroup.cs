@@ -19,8 +19,6 @@ public class LaserGroup : MonoBehaviour
 
 	public void FixedUpdate()
 	{
-		bool bool_Renamed;
-		bool_Renamed = true;
 		laserTimer -= Time.deltaTime;
 		safetyTimer -= Time.deltaTime;
 		// Switches the lasers when laserTimer runs out, but only once safetyTimer has fallen to -1
@@ -31,7 +29,7 @@ public class LaserGroup : MonoBehaviour
 			float safety = safetyTimer;
 			for (int i = 0; i < Extensions.get_length(lasers); i++)
 			{
-				if (lasers[i].collider.enabled == bool_Renamed)
+				if (lasers[i].collider.enabled)
 				{
 					// Setting -1 lets the next expiry switch the lasers back on without waiting.
 					safetyTimer = -1;

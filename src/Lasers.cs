@@ -11,9 +11,6 @@ public class Lasers : MonoBehaviour
 	
 	public virtual void FixedUpdate ()
 	{
-				// This flag is always true, so each "== isLaserOn" test below just checks whether
-				// the setting is true.
-				bool isLaserOn = true;
 		//Pingpong laser
 		float pingPongLaserScale = Mathf.PingPong (Time.time * 8.2f, 0.25f);
 
@@ -25,7 +22,7 @@ public class Lasers : MonoBehaviour
 		laser.transform.localScale = laserScale;
 
 		//Check for timeMachine
-		if (lasersSwitch.reverseTimeMachine == isLaserOn) {
+		if (lasersSwitch.reverseTimeMachine) {
 						//if laser timer is greater than or equal to laserTotalTime back track
 			if (lasersSwitch.laserTimer >= lasersSwitch.laserTotalTime) {
 								// In reverse mode the timer bounces between 0.6 and laserTotalTime
@@ -35,7 +32,7 @@ public class Lasers : MonoBehaviour
 								lasersSwitch.reverseTime = false;
 						}
 						//if reverseTime then start the time over
-						if (lasersSwitch.reverseTime == isLaserOn) {
+						if (lasersSwitch.reverseTime) {
 								//update timer
 								lasersSwitch.laserTimer = lasersSwitch.laserTimer - Time.deltaTime;
 						} else {
@@ -48,7 +45,7 @@ public class Lasers : MonoBehaviour
 		}
 
 		//start laser timer
-				if (lasersSwitch.timerEnabled == isLaserOn) {
+				if (lasersSwitch.timerEnabled) {
 						//if laser timer is greater than or equal to laserTotalTime start the loop over
 						if (lasersSwitch.laserTimer >= lasersSwitch.laserTotalTime && !lasersSwitch.reverseTimeMachine) {
 								// This wrap only happens in forward mode. In reverse mode the
@@ -56,7 +53,7 @@ public class Lasers : MonoBehaviour
 								lasersSwitch.laserTimer = 0;
 						}
 			//if reverseTimeMachine is true then run laser loop backwards
-			if (lasersSwitch.reverseTimeMachine == isLaserOn) {
+			if (lasersSwitch.reverseTimeMachine) {
 				// In reverse mode the start-stop window turns the beam off, the inverse of forward
 				// mode.
 				if (lasersSwitch.laserTimer >= lasersSwitch.laserStart && lasersSwitch.laserTimer <= lasersSwitch.laserStop) {

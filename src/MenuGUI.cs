@@ -72,11 +72,9 @@ public class MenuGUI : MonoBehaviour
 
 	public IEnumerator LaunchGame()
 	{
-		bool bool_Renamed;
-		bool_Renamed = true;
 		// Ignores further launches while one is in progress; the flag resets just before the scene
 		// load.
-		if (playingButton == bool_Renamed)
+		if (playingButton)
 		{
 			playingButton = false;
 			// Needs an object named Screen with a Repaired receiver, such as OffsetTex;
