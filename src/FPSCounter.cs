@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -41,7 +40,7 @@ public class FPSCounter : MonoBehaviour
 		frames++;
 		if (!(timeleft > 0))
 		{
-			gameObject.GetComponent<GUIText>().text = RuntimeServices.op_Addition(string.Empty, (accum / frames).ToString("f2"));
+			gameObject.GetComponent<GUIText>().text = (accum / frames).ToString("f2");
 			timeleft = updateInterval;
 			accum = 0;
 			frames = 0;

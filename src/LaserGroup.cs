@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class LaserGroup : MonoBehaviour
@@ -27,7 +26,7 @@ public class LaserGroup : MonoBehaviour
 		{
 			laserTimer = laserResetTimer;
 			float safety = safetyTimer;
-			for (int i = 0; i < Extensions.get_length(lasers); i++)
+			for (int i = 0; i < lasers.Length; i++)
 			{
 				if (lasers[i].collider.enabled)
 				{
