@@ -39,7 +39,7 @@ public static class Program
 		if (key == ConsoleKey.P && menu) menu.StartCoroutine(menu.LaunchGame());
 		if (key == ConsoleKey.L && menu)
 		{
-			var keeper = (DataKeeper)GameObject.FindWithTag("DataKeeper").GetComponent(typeof(DataKeeper));
+			var keeper = GameObject.FindWithTag("DataKeeper").GetComponent<DataKeeper>();
 			keeper.loggedIn = !keeper.loggedIn;
 			if (keeper.loggedIn) menu.LogIn(); else menu.LogOut();
 			Console.WriteLine(keeper.loggedIn ? "signed in" : "signed out");

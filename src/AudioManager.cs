@@ -12,7 +12,7 @@ public class AudioManager : MonoBehaviour
 	{
 		bool music;
 		// Needs an object tagged DataKeeper; its music flag switches this audio source on or off.
-		music = ((DataKeeper)GameObject.FindGameObjectWithTag("DataKeeper").GetComponent(typeof(DataKeeper))).music;
+		music = GameObject.FindGameObjectWithTag("DataKeeper").GetComponent<DataKeeper>().music;
 		if (music)
 		{
 			audioPlayer.enabled = true;

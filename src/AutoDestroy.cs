@@ -20,10 +20,10 @@ public class AutoDestroy : MonoBehaviour
 		float distance;
 		// Measures against the player's distanceTravelled vector; beyond 500 units this object
 		// goes through DestroyAPS.
-		distance = Vector3.Distance(transform.position, ((Player)player.GetComponent(typeof(Player))).distanceTravelled);
+		distance = Vector3.Distance(transform.position, player.GetComponent<Player>().distanceTravelled);
 		if (distance > 500)
 		{
-			PoolingSystemExtensions.DestroyAPS(gameObject);
+			gameObject.DestroyAPS();
 		}
 	}
 

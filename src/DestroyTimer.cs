@@ -12,7 +12,7 @@ public class DestroyTimer : MonoBehaviour
 	{
 		// Destroys this object timer seconds after Start; zero destroys it at the end of the
 		// frame.
-		UnityEngine.Object.Destroy(gameObject, timer);
+		Destroy(gameObject, timer);
 	}
 
 	public void Main()

@@ -10,14 +10,12 @@ public class DontDestroy : MonoBehaviour
 {
 	public void Start()
 	{
-		UnityEngine.Object.DontDestroyOnLoad(transform.gameObject);
-		Type type;
-		type = this.GetType();
+		DontDestroyOnLoad(gameObject);
 		// Keeps the first instance; a later copy, such as one from a reloaded scene, destroys
 		// itself.
-		if (UnityEngine.Object.FindObjectsOfType(type).Length > 1)
+		if (FindObjectsOfType(GetType()).Length > 1)
 		{
-			UnityEngine.Object.Destroy(gameObject);
+			Destroy(gameObject);
 		}
 	}
 

@@ -12,13 +12,11 @@ public class Enabler : MonoBehaviour
 
 	public void Start()
 	{
-		UnityEngine.Object.DontDestroyOnLoad(transform.gameObject);
-		Type type;
-		type = this.GetType();
+		DontDestroyOnLoad(gameObject);
 		// Same keep-first rule as DontDestroy: any second instance destroys itself.
-		if (UnityEngine.Object.FindObjectsOfType(type).Length > 1)
+		if (FindObjectsOfType(GetType()).Length > 1)
 		{
-			UnityEngine.Object.Destroy(gameObject);
+			Destroy(gameObject);
 		}
 	}
 

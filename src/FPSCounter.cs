@@ -20,9 +20,9 @@ public class FPSCounter : MonoBehaviour
 	public void Start()
 	{
 		// Without a GUIText the component disables itself, so Update never runs.
-		if (!(bool)gameObject.GetComponent<GUIText>())
+		if (!gameObject.GetComponent<GUIText>())
 		{
-			MonoBehaviour.print("FramesPerSecond needs a GUIText component!");
+			print("FramesPerSecond needs a GUIText component!");
 			enabled = false;
 		}
 		else

@@ -18,7 +18,7 @@ public class Intro : MonoBehaviour
 
 	public void Start()
 	{
-		((FadeScreen)GameObject.FindWithTag("MainCamera").gameObject.GetComponent(typeof(FadeScreen))).fadeIn();
+		GameObject.FindWithTag("MainCamera").GetComponent<FadeScreen>().fadeIn();
 	}
 
 	public void Update()
@@ -34,7 +34,7 @@ public class Intro : MonoBehaviour
 
 	public IEnumerator FadeIntro()
 	{
-		((FadeScreen)GameObject.FindWithTag("MainCamera").gameObject.GetComponent(typeof(FadeScreen))).fadeOut();
+		GameObject.FindWithTag("MainCamera").GetComponent<FadeScreen>().fadeOut();
 		// Gives the fade-out two seconds before loading scene index 1.
 		yield return new WaitForSeconds(2);
 		Application.LoadLevel(1);

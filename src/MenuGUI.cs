@@ -83,7 +83,7 @@ public class MenuGUI : MonoBehaviour
 			monitor.SendMessage("Repaired");
 			AudioSource.PlayClipAtPoint(doneSound, transform.position);
 			yield return new WaitForSeconds(1);
-			((FadeScreen)GameObject.FindWithTag("MainCamera").gameObject.GetComponent(typeof(FadeScreen))).fadeOut();
+			GameObject.FindWithTag("MainCamera").GetComponent<FadeScreen>().fadeOut();
 			yield return new WaitForSeconds(1.75f);
 			// The remaining steps still run because no yield follows the deactivation.
 			gameObject.SetActive(false);
