@@ -18,7 +18,7 @@ public class CameraRestriction : MonoBehaviour
 		float z;
 		// Keeps the camera 50 units behind the player on z; x and y stay unchanged.
 		z = player.transform.position.z - 50;
-		Vector3 tempVect = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+		Vector3 tempVect = transform.position;
 		tempVect.z = z;
 		transform.position = tempVect;
 	}

@@ -32,7 +32,7 @@ public class CreditsGUI : MonoBehaviour
 			tempAlpha = guiText.color.a + 0.1f * Time.deltaTime * fadeSpeed;
 			Color tempColor;
 			tempColor = guiText.color;
-			tempAlpha = tempColor.a = tempAlpha;
+			tempColor.a = tempAlpha;
 			guiText.color = tempColor;
 			yield return null;
 		}
@@ -49,7 +49,7 @@ public class CreditsGUI : MonoBehaviour
 			tempAlpha = guiText.color.a - 0.1f * Time.deltaTime * fadeSpeed;
 			Color tempColor;
 			tempColor = guiText.color;
-			tempAlpha = tempColor.a = tempAlpha;
+			tempColor.a = tempAlpha;
 			guiText.color = tempColor;
 			yield return null;
 		}

@@ -16,7 +16,7 @@ public class DeathFX : MonoBehaviour
 		float z;
 		// Follows only the player's z each frame; x and y stay where placed.
 		z = player.transform.position.z;
-		Vector3 tempVect = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+		Vector3 tempVect = transform.position;
 		tempVect.z = z;
 		transform.position = tempVect;
 	}

@@ -16,7 +16,7 @@ public class LightSource : MonoBehaviour
 		// Time.time / 3 slows the swing: x scale moves from 5.1 to 5.56 and back, one way every
 		// 1.38 s.
 		scale = PingPong(Time.time / 3, 5.1f, 5.56f);
-		Vector3 tempVect = new Vector3(gameObject.transform.localScale.x, gameObject.transform.localScale.y, gameObject.transform.localScale.z);
+		Vector3 tempVect = gameObject.transform.localScale;
 		// Only x changes; y and z keep their current values.
 		tempVect.x = scale;
 		gameObject.transform.localScale = tempVect;

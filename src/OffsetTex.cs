@@ -17,7 +17,7 @@ public class OffsetTex : MonoBehaviour
 		float offset;
 		// Scrolls the texture vertically by speed units per second; the x offset is kept.
 		offset = renderer.material.mainTextureOffset.y + speed * Time.deltaTime;
-		Vector2 tempVect = new Vector2(renderer.material.mainTextureOffset.x, renderer.material.mainTextureOffset.y);
+		Vector2 tempVect = renderer.material.mainTextureOffset;
 		tempVect.y = offset;
 		renderer.material.mainTextureOffset = tempVect;
 	}
@@ -28,16 +28,12 @@ public class OffsetTex : MonoBehaviour
 		screenText.renderer.material.mainTexture = doneTex;
 		// The final colour is (0, 1, 0.65, 0.5): green, with blue raised and half alpha.
 		renderer.material.color = Color.green;
-		float bColorValue;
-		bColorValue = 0.65f;
 		Color tempColor;
 		tempColor = renderer.material.color;
-		tempColor.b = bColorValue;
+		tempColor.b = 0.65f;
 		renderer.material.color = tempColor;
-		float colorValue;
-		colorValue = 0.5f;
 		tempColor = renderer.material.color;
-		tempColor.a = colorValue;
+		tempColor.a = 0.5f;
 		renderer.material.color = tempColor;
 	}
 

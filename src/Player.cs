@@ -172,9 +172,8 @@ public class Player : MonoBehaviour
 			}
 			else
 			{
-				var v36 = 0;
 				var v37 = rigidbody.velocity;
-				v37.z = v36;
+				v37.z = 0;
 				rigidbody.velocity = v37;
 			}
 			
