@@ -121,9 +121,9 @@ public class Player : MonoBehaviour
 			else if (Input.GetAxisRaw("Horizontal") > 0) 
 				rotation = 240;
 			
-			var v3 = gameObject.transform.eulerAngles;
-			v3.z = gameObject.transform.eulerAngles.z + rotation * Time.deltaTime;
-			gameObject.transform.eulerAngles = v3;
+			var angles = gameObject.transform.eulerAngles;
+			angles.z = gameObject.transform.eulerAngles.z + rotation * Time.deltaTime;
+			gameObject.transform.eulerAngles = angles;
 
 			
 			// Turns within 15 of zero snap to 0; larger ones decay toward zero each frame.
@@ -149,9 +149,9 @@ public class Player : MonoBehaviour
 			speed += Time.deltaTime * speedIncrease;
 			speed = Mathf.Clamp(speed, 0, maxSpeed);
 			rotation = Mathf.Clamp(rotation, -240, 240);
-			var v33 = rigidbody.velocity;
-			v33.z = speed;
-			rigidbody.velocity = v33;
+			var velocity = rigidbody.velocity;
+			velocity.z = speed;
+			rigidbody.velocity = velocity;
 			
 			// Distance uses endPoint from the previous frame, so it lags the craft by one frame.
 			distanceTravelled.z = Vector3.Distance(startPoint,endPoint);
@@ -165,16 +165,15 @@ public class Player : MonoBehaviour
 			// Bleeds 3 off forward speed per frame until it reaches zero, never going negative.
 			if(rigidbody.velocity.z > 0)
 			{
-				var v34 = rigidbody.velocity.z - 3;
-				var v35 = rigidbody.velocity;
-				v35.z = v34;
-				rigidbody.velocity = v35;
+				var velocity = rigidbody.velocity;
+				velocity.z = rigidbody.velocity.z - 3;
+				rigidbody.velocity = velocity;
 			}
 			else
 			{
-				var v37 = rigidbody.velocity;
-				v37.z = 0;
-				rigidbody.velocity = v37;
+				var velocity = rigidbody.velocity;
+				velocity.z = 0;
+				rigidbody.velocity = velocity;
 			}
 			
 			if(!loggedIn && Application.isWebPlayer)
@@ -273,7 +272,7 @@ public class Player : MonoBehaviour
 		Application.LoadLevel("MENU");
 		// Runs right after LoadLevel is requested, so it finds the Enabler in the scene still
 		// loaded.
-		GameObject active = GameObject.FindGameObjectWithTag("Enabler");
-		active.SendMessage("ActivateObjects");
+		GameObject enabler = GameObject.FindGameObjectWithTag("Enabler");
+		enabler.SendMessage("ActivateObjects");
 	}
 }

@@ -69,9 +69,9 @@ public class Player2 : MonoBehaviour
 				rotation = 0;
 			}
 			
-			var v3 = gameObject.transform.eulerAngles;
-			v3.z = gameObject.transform.eulerAngles.z + rotation * Time.deltaTime;
-			gameObject.transform.eulerAngles = v3;
+			var angles = gameObject.transform.eulerAngles;
+			angles.z = gameObject.transform.eulerAngles.z + rotation * Time.deltaTime;
+			gameObject.transform.eulerAngles = angles;
 		}
 	}
 
@@ -92,9 +92,9 @@ public class Player2 : MonoBehaviour
 			speed = Mathf.Clamp(speed, 0, 150);
 			// Clamp runs in Update but turning is set in FixedUpdate, so both apply each cycle.
 			rotation = Mathf.Clamp(rotation, -300, 300);
-			var v33 = rigidbody.velocity;
-			v33.z = speed;
-			rigidbody.velocity = v33;
+			var velocity = rigidbody.velocity;
+			velocity.z = speed;
+			rigidbody.velocity = velocity;
 			
 			distanceTravelled.z = Vector3.Distance(startPoint,endPoint);
 			endPoint = transform.position;
@@ -105,16 +105,15 @@ public class Player2 : MonoBehaviour
 			// Slows by 3 per frame after death, then holds at zero.
 			if(rigidbody.velocity.z > 0)
 			{
-				var v34 = rigidbody.velocity.z - 3;
-				var v35 = rigidbody.velocity;
-				v35.z = v34;
-				rigidbody.velocity = v35;
+				var velocity = rigidbody.velocity;
+				velocity.z = rigidbody.velocity.z - 3;
+				rigidbody.velocity = velocity;
 			}
 			else
 			{
-				var v37 = rigidbody.velocity;
-				v37.z = 0;
-				rigidbody.velocity = v37;
+				var velocity = rigidbody.velocity;
+				velocity.z = 0;
+				rigidbody.velocity = velocity;
 			}
 		}
 	}

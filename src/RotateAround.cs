@@ -18,17 +18,17 @@ public class RotateAround : MonoBehaviour
 		{
 			if(rotateY == true)
 			{
-			    var v3 = transform.localEulerAngles;
+			    var angles = transform.localEulerAngles;
 			    // Increments are in degrees per second, scaled by the physics step.
-			    v3.y = transform.localEulerAngles.y + Time.deltaTime * speedY;
-			    transform.localEulerAngles = v3;
+			    angles.y = transform.localEulerAngles.y + Time.deltaTime * speedY;
+			    transform.localEulerAngles = angles;
 			}
 			
 			if(rotateZ == true)
 			{
-			    var v31 = transform.localEulerAngles;
-			    v31.z = transform.localEulerAngles.z + Time.deltaTime * speedZ;
-			    transform.localEulerAngles = v31;
+			    var angles = transform.localEulerAngles;
+			    angles.z = transform.localEulerAngles.z + Time.deltaTime * speedZ;
+			    transform.localEulerAngles = angles;
 			}
 		}
 	}
