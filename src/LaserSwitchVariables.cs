@@ -23,8 +23,4 @@ public class laserSwitchVariables
 	public float laserStop;
 
 	public float laserTotalTime;
-
-	public laserSwitchVariables()
-	{
-	}
 }

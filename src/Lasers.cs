@@ -5,9 +5,6 @@ public class Lasers : MonoBehaviour
 {
 	public GameObject laser;
 	public laserSwitchVariables lasersSwitch;
-	public Lasers ()
-	{
-	}
 	
 	public virtual void FixedUpdate ()
 	{

@@ -6,10 +6,6 @@ using UnityEngine;
 [Serializable]
 public class LightSource : MonoBehaviour
 {
-	public LightSource()
-	{
-	}
-
 	public void Update()
 	{
 		float scale;
